@@ -832,6 +832,7 @@ namespace DayZ_Config_Tweak_Tool
                 Config.Profile.property[GlobalVars.prfLines] = "mouseSmoothing";
                 Config.Profile.propertyTL[GlobalVars.prfLines] = Config.Profile.property[GlobalVars.prfLines].ToLower();
                 Config.Profile.value[GlobalVars.prfLines] = "0";
+                Config.Profile.goodType[GlobalVars.prfLines] = true;
                 GlobalVars.prfLines++;
             }
             if (Array.IndexOf(Config.Profile.propertyTL, "floatingzonearea") < 0)
@@ -839,6 +840,7 @@ namespace DayZ_Config_Tweak_Tool
                 Config.Profile.property[GlobalVars.prfLines] = "floatingZoneArea";
                 Config.Profile.propertyTL[GlobalVars.prfLines] = Config.Profile.property[GlobalVars.prfLines].ToLower();
                 Config.Profile.value[GlobalVars.prfLines] = "0";
+                Config.Profile.goodType[GlobalVars.prfLines] = true;
                 GlobalVars.prfLines++;
             }
             if (Array.IndexOf(Config.propertyTL, "vsync") < 0)
