@@ -22,10 +22,11 @@ namespace DayZ_Config_Tweak_Tool
         {
             // This constructor overwrites any existing file, so the log only ever holds the latest
             // crash.
-            StreamWriter log = new StreamWriter(Classes.GlobalVars.err_path);
-            log.WriteLine(Classes.GlobalVars.cfg_path + "\n" + Classes.GlobalVars.prf_path + "\n", true);
-            log.WriteLine(e.ExceptionObject.ToString(), true);
-            log.Close();
+            using (StreamWriter log = new StreamWriter(Classes.GlobalVars.err_path))
+            {
+                log.WriteLine(Classes.GlobalVars.cfg_path + "\n" + Classes.GlobalVars.prf_path + "\n");
+                log.WriteLine(e.ExceptionObject.ToString());
+            }
             // The writer is closed first so the file is complete when the user is pointed to it.
             MessageBox.Show("Application Crashed and error log was created in:\n" + Classes.GlobalVars.err_path + "\nPlease send me that DCTT_Log.txt as an E-mail attachment to support@mail.example", "DayZ Config Tweak Tool", MessageBoxButton.OK, MessageBoxImage.Error);
         }

@@ -74,7 +74,7 @@ namespace DayZ_Config_Tweak_Tool
             try
             {
                 string uri = "http://updates.example/API/download.php";
-                string data = "username=" + TXT_PN.Text + "&success=" + success + "&from=" + DayZ_Config_Tweak_Tool.Properties.Resources.Version + "&to=" + DayZ_Config_Tweak_Tool.Properties.Settings.Default.AvailableVersion;
+                string data = "username=" + Uri.EscapeDataString(TXT_PN.Text) + "&success=" + success + "&from=" + DayZ_Config_Tweak_Tool.Properties.Resources.Version + "&to=" + DayZ_Config_Tweak_Tool.Properties.Settings.Default.AvailableVersion;
                 using (WebClient c = new WebClient())
                 {
                     c.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
@@ -91,7 +91,7 @@ namespace DayZ_Config_Tweak_Tool
             try
             {
                 string uri = "http://updates.example/API/save.php";
-                string data = "username=" + TXT_PN.Text + "&version=" + DayZ_Config_Tweak_Tool.Properties.Resources.Version + "&savetype=" + savetype;
+                string data = "username=" + Uri.EscapeDataString(TXT_PN.Text) + "&version=" + DayZ_Config_Tweak_Tool.Properties.Resources.Version + "&savetype=" + savetype;
                 using (WebClient c = new WebClient())
                 {
                     c.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
@@ -108,7 +108,7 @@ namespace DayZ_Config_Tweak_Tool
             try
             {
                 string uri = "http://updates.example/API/user.php";
-                string data = "username=" + TXT_PN.Text;
+                string data = "username=" + Uri.EscapeDataString(TXT_PN.Text);
                 using (WebClient c = new WebClient())
                 {
                     c.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
@@ -1014,6 +1014,7 @@ namespace DayZ_Config_Tweak_Tool
 
                 StreamReader tstr = new StreamReader(rs.GetResponseStream());
                 Settings.Default.AvailableVersion = tstr.ReadLine();
+                tstr.Close();
                 Settings.Default.Save();
 
                 if (Settings.Default.AvailableVersion != Properties.Resources.Version)
@@ -1081,6 +1082,16 @@ namespace DayZ_Config_Tweak_Tool
 
         private void DLWC_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            if ((e.Error != null) || e.Cancelled)
+            {
+                MessageBox.Show("There was an error downloading the file.", GlobalVars.APPNAME, MessageBoxButton.OK, MessageBoxImage.Hand);
+                if (Settings.Default.ProvideData)
+                {
+                    AddDownloadToDB("Failed");
+                }
+                PB_GNV.Fill = new BrushConverter().ConvertFromString(Settings.Default.AccentBackground) as SolidColorBrush;
+                return;
+            }
             if (Settings.Default.ProvideData)
             {
                 AddDownloadToDB("Success");
@@ -2018,7 +2029,11 @@ namespace DayZ_Config_Tweak_Tool
             {
                 int index = Convert.ToInt16(SLI_VD.Tag);
                 Config.Profile.value[index] = Convert.ToString(SLI_VD.Value);
-                Config.Profile.value[index + 1] = Convert.ToString(SLI_VD.Value - 200);
+                int pindex = Array.IndexOf(Config.Profile.propertyTL, "preferredobjectviewdistance");
+                if (pindex >= 0)
+                {
+                    Config.Profile.value[pindex] = Convert.ToString(SLI_VD.Value - 200);
+                }
                 VAL_VD.Text = Config.Profile.value[index] + " m";
                 enableSaveButton();
             }
