@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using DayZ_Config_Tweak_Tool;
 using DayZ_Config_Tweak_Tool.Classes;
 using DayZ_Config_Tweak_Tool.Properties;
 
@@ -74,7 +73,7 @@ namespace DayZ_Config_Tweak_Tool
             try
             {
                 string uri = "http://updates.example/API/download.php";
-                string data = "username=" + Uri.EscapeDataString(TXT_PN.Text) + "&success=" + success + "&from=" + DayZ_Config_Tweak_Tool.Properties.Resources.Version + "&to=" + DayZ_Config_Tweak_Tool.Properties.Settings.Default.AvailableVersion;
+                string data = "username=" + Uri.EscapeDataString(TXT_PN.Text) + "&success=" + success + "&from=" + Properties.Resources.Version + "&to=" + Settings.Default.AvailableVersion;
                 using (WebClient c = new WebClient())
                 {
                     c.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
@@ -91,7 +90,7 @@ namespace DayZ_Config_Tweak_Tool
             try
             {
                 string uri = "http://updates.example/API/save.php";
-                string data = "username=" + Uri.EscapeDataString(TXT_PN.Text) + "&version=" + DayZ_Config_Tweak_Tool.Properties.Resources.Version + "&savetype=" + savetype;
+                string data = "username=" + Uri.EscapeDataString(TXT_PN.Text) + "&version=" + Properties.Resources.Version + "&savetype=" + savetype;
                 using (WebClient c = new WebClient())
                 {
                     c.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
