@@ -456,13 +456,12 @@ namespace DayZ_Config_Tweak_Tool
 
         private void BTN_Donate_MouseUp(object sender, MouseButtonEventArgs e)
         {
-            string url = "";
             string business = "donations@example.com";
             string item_name = "Donation%20for%20DayZ%20Config%20Tweak%20Tool.%20Thank%20You!";
             string lc = "HR";
             string currency_code = "EUR";
 
-            System.Diagnostics.Process.Start(url + "https://www.paypal.com/cgi-bin/webscr?cmd=_donations" +
+            System.Diagnostics.Process.Start("https://www.paypal.com/cgi-bin/webscr?cmd=_donations" +
                 "&business=" + business +
                 "&lc=" + lc +
                 "&item_name=" + item_name +
@@ -508,11 +507,10 @@ namespace DayZ_Config_Tweak_Tool
 
             string ver = "DayZ Config Tweak tool v" + Settings.Default.AvailableVersion + ".exe";
 
-            string url = "";
             PB_GNV.Fill = new BrushConverter().ConvertFromString(Settings.Default.AccentTextDown) as SolidColorBrush;
             using (WebClient Client = new WebClient())
             {
-                url = uri + ver;
+                string url = uri + ver;
                 GlobalVars.DLPath = GlobalVars.dl_path + "\\" + ver;
                 try
                 {
@@ -1008,7 +1006,7 @@ namespace DayZ_Config_Tweak_Tool
         {
             try
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://updates.example/version.ver");
+                WebRequest request = WebRequest.Create("http://updates.example/version.ver");
                 WebResponse rs = request.GetResponse();
 
                 StreamReader tstr = new StreamReader(rs.GetResponseStream());
@@ -1612,7 +1610,7 @@ namespace DayZ_Config_Tweak_Tool
         {
             try
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://updates.example/notice.ver");
+                WebRequest request = WebRequest.Create("http://updates.example/notice.ver");
                 WebResponse rs = request.GetResponse();
                 StreamReader tstr = new StreamReader(rs.GetResponseStream());
                 string date = tstr.ReadLine();
