@@ -209,10 +209,6 @@ namespace DayZ_Config_Tweak_Tool
             }
             if (TT_Save.IsHitTestVisible == false)
             {
-                if (GlobalVars.fromUpdate)
-                {
-                    GlobalVars.fromUpdate = false;
-                }
                 if (SaveGrid.Visibility == Visibility.Visible)
                 {
                     SaveGrid.Visibility = Visibility.Hidden;
